@@ -405,7 +405,7 @@ public class ColorsScript : MonoBehaviour
 				_counter = (int)((Input.mousePosition.x - _width)/scaleFactor + colorSize2);
 				_counter /= (int)colorSize;
 				if (Input.mousePosition.x < _width) {
-					if (Input.mousePosition.x-_width <= colorSize2) {
+					if (Mathf.Abs(Input.mousePosition.x-_width) > colorSize2*scaleFactor) {
 						_counter--;
 					}
 				}

@@ -606,6 +606,8 @@ namespace UnityEngine.UI.Extensions
 
         void OnEnable()
         {
+            // The first time the menu opens, each picture is copied into Globals.loadedImages.
+            if (Globals.loadedImages == null) Globals.loadedImages = System.Array.ConvertAll(allImages, s => Sprite.Create(Object.Instantiate(s.texture), s.rect, new Vector2(.5f, .5f)));
             InitialiseChildObjectsFromScene();
             DistributePages();
             if (MaskArea)
