@@ -63,11 +63,12 @@ namespace UnityEngine.UI.Extensions
         protected bool IsRectSettledOnaPage(Vector3 pos)
             => Mathf.Abs(PagePosition(GetPageforPosition(pos)) - pos.x) < .5f;
 
-        /// <summary>Stops the scroll and lerps to the page nearest the content's position.</summary>
+        /// <summary>Stops the scroll and lerps to the page nearest the content's position, or keeps
+        /// to the page that a lerp under way is heading for.</summary>
         protected void ScrollToClosestElement()
         {
             _scroll_rect.velocity = Vector2.zero;
-            LerpTo(GetPageforPosition(_screensContainer.localPosition));
+            LerpTo(GetPageforPosition(_lerp ? _lerp_target : _screensContainer.localPosition));
         }
 
         void LerpTo(int page)

@@ -23,6 +23,9 @@ namespace UnityEngine
         static string pendingScene;
         static AsyncOperation pendingOperation;
 
+        /// <summary>Host call: how many exceptions the scripts have thrown (each one is logged).</summary>
+        public static int Exceptions { get; private set; }
+
         /// <summary>Host call: the name of the scene that runs.</summary>
         public static string CurrentScene { get; private set; }
 
@@ -125,7 +128,7 @@ namespace UnityEngine
         static bool Step(IEnumerator routine)
         {
             try { return routine.MoveNext(); }
-            catch (Exception e) { Debug.Log(e); return false; }
+            catch (Exception e) { Exceptions++; Debug.Log(e); return false; }
         }
 
         // The most derived declaration of a life-cycle method, private ones of base classes included.
@@ -141,14 +144,14 @@ namespace UnityEngine
             if (m == null) return;
             // As in the engine, an exception is logged and the frame goes on.
             try { m.Invoke(c, null); }
-            catch (TargetInvocationException e) { Debug.Log(c.GetType().Name + "." + method + ": " + e.InnerException); }
+            catch (TargetInvocationException e) { Exceptions++; Debug.Log(c.GetType().Name + "." + method + ": " + e.InnerException); }
         }
 
         static void Remove(Object o)
         {
             if (o is GameObject go)
             {
-                go.transform.SetParent(null, false);
+                go.transform.parent?.children.Remove(go.transform);
                 MarkDestroyed(go);
             }
             else if (o is Component c)
