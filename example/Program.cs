@@ -1,6 +1,7 @@
 // The host program: loads the menu on an 800x480 screen, runs frames, and does for a few taps what
 // the event system would do, printing what each step changed.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -72,7 +73,7 @@ public static class Program
         for (int i = 0; i < after.Length; i++) if (after[i] != before[i]) changed++;
         Console.WriteLine("stroke on the paper: " + changed + " pixels painted");
         game.coloring.undo();
-        Console.WriteLine("undo: " + (Globals.mainImage.texture.GetPixels()[0] == before[0] ? "the stroke is gone" : "?"));
+        Console.WriteLine("undo: the stroke is " + (Globals.mainImage.texture.GetPixels().SequenceEqual(before) ? "gone" : "still there"));
         return changed > 0 ? 0 : 1;
     }
 }

@@ -79,7 +79,6 @@ namespace UnityEngine
 
         public Vector2 position => new Vector2(x, y);
         public Vector2 size => new Vector2(width, height);
-        public Vector2 min => position;
     }
 
     public struct Color
@@ -87,7 +86,6 @@ namespace UnityEngine
         public float r, g, b, a;
 
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color black => new Color(0, 0, 0, 1);
         public static Color white => new Color(1, 1, 1, 1);
@@ -126,6 +124,5 @@ namespace UnityEngine
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Clamp01(float f) => f < 0 ? 0 : (f > 1 ? 1 : f);
         public static int Clamp(int v, int min, int max) => v < min ? min : (v > max ? max : v);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 }

@@ -52,8 +52,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool _active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -166,8 +164,6 @@ namespace UnityEngine
         public Transform parent => _parent;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-
-        public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform p, bool worldPositionStays)
         {

@@ -71,10 +71,9 @@ namespace UnityEngine.UI
 
         void LateUpdate()
         {
-            if (velocity == Vector2.zero) return;
-            if (!horizontal) velocity.x = 0;
-            content.localPosition = content.localPosition + (Vector3)(velocity * Time.deltaTime);
-            velocity = velocity * Mathf.Pow(decelerationRate, Time.deltaTime);
+            if (!horizontal || velocity.x == 0f) return;
+            content.localPosition = content.localPosition + new Vector3(velocity.x * Time.deltaTime, 0);
+            velocity.x *= Mathf.Pow(decelerationRate, Time.deltaTime);
             if (Mathf.Abs(velocity.x) < 1f) velocity.x = 0;
             Rect v = view;
             float farthest = v.x - (content.rect.width - v.width);
