@@ -48,7 +48,6 @@ namespace UnityEngine.UI.Extensions
         public void OnBeginDrag(PointerEventData eventData)
         {
             _pointerDown = true;
-            _settled = false;
             StartScreenChange();
             _startPosition = _screensContainer.localPosition;
         }

@@ -102,7 +102,7 @@ namespace UnityEngine
             pendingOperation = operation;
         }
 
-        /// <summary>Awake and OnEnable of every component under go that is active and not yet woken.</summary>
+        /// <summary>Awake (the first time) and OnEnable of every active component under go.</summary>
         internal static void Wake(GameObject go)
         {
             if (building || !go.activeInHierarchy) return;
