@@ -145,7 +145,7 @@ public static class Scenes
         s.scroll_l = Stretched("Scroll_L", root);
         s.snap_l = Carousel(s, s.scroll_l, 1000, 700);
         s.scroll_p = Stretched("Scroll_P", root);
-        s.snap_p = Carousel(s, s.scroll_p, 900, 1000);
+        s.snap_p = Carousel(s, s.scroll_p, 400, 1000);
         s.scroll_p.SetActive(false);
 
         s.rotation = new GameObject("RotationManager").AddComponent<RotationManagerScript>();

@@ -142,6 +142,16 @@ public class MenuTests : Game
         Assert.True(Centred(snap, 5));
         Assert.Equal(.8f, Tab(snap, 5).localScale.x, 3);
         Assert.Equal(.4f, Tab(snap, 4).localScale.x, 3);
+
+        // down to one page and back: 0 over 0 pages leaves the content where it is
+        snap.RemoveAllChildren(out GameObject[] all);
+        foreach (GameObject page in all)
+            snap.AddChild(page);
+        Globals.iActualPage = 9;
+        snap.setCurrentPage();
+        Assert.True(Centred(snap, 9));
+        Assert.Equal(.8f, Tab(snap, 9).localScale.x, 3);
+        Assert.Equal(.4f, Tab(snap, 10).localScale.x, 3);
     }
 
     [Fact]

@@ -58,14 +58,16 @@ namespace UnityEngine.UI
         Rect view => ((RectTransform)content.parent).rect;
         float contentLeft => content.localPosition.x + content.rect.x;
 
-        /// <summary>0 puts the content's left edge on the view's, 1 its right edge on the view's.</summary>
+        /// <summary>0 puts the content's left edge on the view's, 1 its right edge on the view's;
+        /// the content moves only by more than a hundredth, so a value that is not a number leaves it.</summary>
         public float horizontalNormalizedPosition
         {
             set
             {
                 Rect v = view;
                 float target = v.x - value * (content.rect.width - v.width);
-                content.localPosition = content.localPosition + new Vector3(target - contentLeft, 0);
+                if (Mathf.Abs(target - contentLeft) > 0.01f)
+                    content.localPosition = content.localPosition + new Vector3(target - contentLeft, 0);
             }
         }
 
