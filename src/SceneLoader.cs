@@ -22,11 +22,12 @@ public class SceneLoader : MonoBehaviour {
 
         loadingScreen.SetActive(true);
 
-        // Checked once, right after starting, so the overlay stays up until the new scene replaces
-        // this one.
-        if (operation.isDone)
-            loadingScreen.SetActive(false);
-
-        yield return null;
+        // The bar shows the load's progress each frame until it is done.
+        while (!operation.isDone)
+        {
+            loadingBar.value = operation.progress;
+            yield return null;
+        }
+        loadingScreen.SetActive(false);
     }
 }

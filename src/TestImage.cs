@@ -69,7 +69,8 @@ public class TestImage : MonoBehaviour {
             // Divides by the scale to get a texture pixel; 10,10 on screen is pixel 5,5 at scale
             // 2.
             int y = (int)(_realMousePos.y / _fScaleY);
-            // Runs whether or not the click is inside the image; isInImage is only printed.
+            // Only a click inside the image paints.
+            if (!isInImage((int)_realMousePos.x, (int)_realMousePos.y)) return;
             _tmpImage.SetPixel(x, y, colRed);
             
             // lebo okolo bodu je oranzova luka

@@ -41,6 +41,8 @@ public class TutorialScript : MonoBehaviour
     Image tmpImg;
     Vector2 vecSize;
     bool bLandscape;
+    // True while the demo stroke is on the paper and not yet undone.
+    bool bPainted = false;
 
     Vector3 targetVector = new Vector3();
 
@@ -182,6 +184,7 @@ public class TutorialScript : MonoBehaviour
     {
         // The colouring script paints under the cursor until releaseGameObject.
         cs.setGameObject(cursor);
+        bPainted = true;
         LeanTween.scale(cursor.gameObject, new Vector3(0.7f, 0.7f, 0.7f), 0.2f).setOnComplete(continuePaint);
     }
 
@@ -229,6 +232,7 @@ public class TutorialScript : MonoBehaviour
 
         // Removes the demo stroke.
         cs.undo();
+        bPainted = false;
     }
 
     void moveToPaper()
@@ -277,9 +281,9 @@ public class TutorialScript : MonoBehaviour
         // Stops every tween, not only the cursor's, so no pending step runs after shutdown.
         LeanTween.cancelAll();
 
-        // Undoes the demo paint; if the tutorial is stopped before painting, this undoes whatever
-        // was last done.
-        cs.undo();
+        // Undoes the demo paint, if it is on the paper.
+        if (bPainted)
+            cs.undo();
         this.gameObject.SetActive(false);
     }
 

@@ -277,6 +277,8 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool isDone { get; internal set; }
+        /// <summary>The load happens all at once at the end of its frame.</summary>
+        public float progress => isDone ? 1f : 0f;
     }
 }
 

@@ -45,7 +45,10 @@ namespace UnityEngine.UI
         public string text;
     }
 
-    public class Slider : Component { }
+    public class Slider : Component
+    {
+        public float value;
+    }
 
     /// <summary>Its content moves by velocity each frame; the velocity dies away and stops at the ends.</summary>
     public class ScrollRect : Component

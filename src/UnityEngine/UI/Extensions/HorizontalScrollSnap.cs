@@ -313,7 +313,7 @@ namespace UnityEngine.UI.Extensions
 
                 // There is no snapping while a finger is on the carousel.
                 if (!_pointerDown){
-                    if (_scroll_rect.velocity.x > .01 || _scroll_rect.velocity.x < .01)
+                    if (_scroll_rect.velocity.x > .01 || _scroll_rect.velocity.x < -.01)
                     {
                         if (IsRectMovingSlowerThanThreshold(trashold) ||
                         IsRectMovingSlowerThanThreshold(-trashold))
