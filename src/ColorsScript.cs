@@ -228,7 +228,7 @@ public class ColorsScript : MonoBehaviour
 		// from -350 to +350 and slot 7 sits at 0.
 		int _tmpStartYposition = -(int)((ARRAY_SIZE/2)*colorSize);
 		float _tmpStartYToXposition = -(colorSize*(ARRAY_SIZE/2));
-		float _tmpStartPositionToSet = (bLandscape == true) ? (float)_tmpStartYposition : (float)_tmpStartYToXposition;
+		float _tmpStartPositionToSet = (bLandscape == true) ? _tmpStartYposition : _tmpStartYToXposition;
 
 		// ensuring no overlapping we can use simple star-wars thinking outside the box. we can wipe-out
 		// all items, we just need to destoy them for preparing the hole set of items in the right place

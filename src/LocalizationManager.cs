@@ -58,7 +58,7 @@ public class LocalizationManager {
             // An unknown ID is logged and returns an empty string rather than throwing.
             return localizedContent[_currentLanguage][ID];
         } catch (KeyNotFoundException ex) {
-            Debug.Log (ex.Message.ToString ());
+            Debug.Log (ex.Message);
             return string.Empty;
         }
     }

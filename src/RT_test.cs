@@ -12,7 +12,7 @@ public class RT_test : MonoBehaviour
 	void Start()
     {
 		print("no jo podme skusat");
-		Graphics.Blit((Texture)sprTes.texture, rt);
+		Graphics.Blit(sprTes.texture, rt);
 	}
 
 	void Update()
@@ -23,7 +23,7 @@ public class RT_test : MonoBehaviour
         GL.PushMatrix();
         GL.LoadPixelMatrix(0, 450, 450, 0);
 
-        Graphics.Blit((Texture)sprTes.texture, rt);
+        Graphics.Blit(sprTes.texture, rt);
         Graphics.DrawTexture(new Rect(60, 60, 30, 30), brush, mat, 0);
 
         // The matrix and active target are restored so later rendering is not drawn into rt.
