@@ -222,13 +222,12 @@ public class ColorsScript : MonoBehaviour
 		// set the basic vars for controling ongoing yet scrolling
 		_iMaxColors = strColors.Length;
 		_iMaxPatterns = sprPatterns.Length;
-		int pattern_length = sprPatterns.Length;
 
 		// The first slot is centered seven slots before the middle: -(7*50) = -350, so slots run
 		// from -350 to +350 and slot 7 sits at 0.
 		int _tmpStartYposition = -(int)((ARRAY_SIZE/2)*colorSize);
 		float _tmpStartYToXposition = -(colorSize*(ARRAY_SIZE/2));
-		float _tmpStartPositionToSet = (bLandscape == true) ? _tmpStartYposition : _tmpStartYToXposition;
+		float _tmpStartPositionToSet = bLandscape ? _tmpStartYposition : _tmpStartYToXposition;
 
 		// ensuring no overlapping we can use simple star-wars thinking outside the box. we can wipe-out
 		// all items, we just need to destoy them for preparing the hole set of items in the right place
@@ -243,7 +242,7 @@ public class ColorsScript : MonoBehaviour
 			// create colors first
 			colors[i] = Instantiate(colorPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 			colors[i].transform.SetParent(colorParent.transform, false);
-			if (bLandscape == true) {
+			if (bLandscape) {
 				colors[i].transform.localPosition = new Vector3(0, _tmpStartPositionToSet, 0);
 			} else {
 				colors[i].transform.localPosition = new Vector3(_tmpStartPositionToSet, 0, 0);

@@ -135,7 +135,7 @@ public class LocalizationManager {
 
         string _tmpLanguage = string.Empty;
         
-        if (unityLanguages.TryGetValue(currentLanguage, out _tmpLanguage) == true) {
+        if (unityLanguages.TryGetValue(currentLanguage, out _tmpLanguage)) {
             _currentLanguage = _tmpLanguage;
         } else {
             // Unmapped languages fall back to English.
@@ -147,6 +147,6 @@ public class LocalizationManager {
     // anyway, i have tried without it, we will set it for another type of input fields too
     public bool isSetArabic()
     {
-        return (_currentLanguage == "arb") ? true : false;
+        return _currentLanguage == "arb";
     }
 }
