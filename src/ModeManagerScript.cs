@@ -39,7 +39,7 @@ public class ModeManagerScript : MonoBehaviour
 
         LeanTween.scale(stickersHolder, normalScale, 0.8f).setEaseOutQuint();
         // Both tweens last 0.8 s, but only the paper's completion starts the next step.
-        LeanTween.scale(paper, new Vector3(1f, 1f, 1f), 0.8f).setEaseOutQuint().setOnComplete(startInstrumentScale);
+        LeanTween.scale(paper, normalScale, 0.8f).setEaseOutQuint().setOnComplete(startInstrumentScale);
 
         _bAllAnimationsAreDone = false;
     }
@@ -51,11 +51,11 @@ public class ModeManagerScript : MonoBehaviour
     {
         if (sticker_panel1.transform.parent.gameObject.activeSelf)
         {
-            LeanTween.scale(sticker_panel1, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(callTutorial);
+            LeanTween.scale(sticker_panel1, normalScale, 1f).setEaseOutExpo().setOnComplete(callTutorial);
         }
         else
         {
-            LeanTween.scale(sticker_panel2, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(callTutorial);
+            LeanTween.scale(sticker_panel2, normalScale, 1f).setEaseOutExpo().setOnComplete(callTutorial);
         }
         
     }
@@ -68,15 +68,15 @@ public class ModeManagerScript : MonoBehaviour
     {
         if (instrumentPanelBack1.transform.parent.gameObject.activeSelf)
         {
-            LeanTween.scale(instrumentPanelBack1, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(startStickers);
-            LeanTween.scale(instruments1, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(startStickers);
-            LeanTween.scale(colors1, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(startStickers);
+            LeanTween.scale(instrumentPanelBack1, normalScale, 1f).setEaseOutExpo().setOnComplete(startStickers);
+            LeanTween.scale(instruments1, normalScale, 1f).setEaseOutExpo().setOnComplete(startStickers);
+            LeanTween.scale(colors1, normalScale, 1f).setEaseOutExpo().setOnComplete(startStickers);
         }
         else
         {
-            LeanTween.scale(instrumentPanelBack2, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(startStickers);
-            LeanTween.scale(instruments2, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(startStickers);
-            LeanTween.scale(colors2, new Vector3(1f, 1f, 1f), 1f).setEaseOutExpo().setOnComplete(startStickers);
+            LeanTween.scale(instrumentPanelBack2, normalScale, 1f).setEaseOutExpo().setOnComplete(startStickers);
+            LeanTween.scale(instruments2, normalScale, 1f).setEaseOutExpo().setOnComplete(startStickers);
+            LeanTween.scale(colors2, normalScale, 1f).setEaseOutExpo().setOnComplete(startStickers);
         }
         
     }
