@@ -228,7 +228,7 @@ namespace UnityEngine.UI.Extensions
                 }
                 else
                 {
-                    scrollRighit();
+                    scrollRight();
                 }
             }
         }
@@ -337,7 +337,7 @@ namespace UnityEngine.UI.Extensions
             // gets its full three bounces before moving on.
             if (++bounceCnt >= 3)
             {
-                LeanTween.scale(tmpImages[CurrentPage].gameObject, vecMaxScale, .8f).setEase(LeanTweenType.easeOutBack).setOnComplete(scrollRighit);
+                LeanTween.scale(tmpImages[CurrentPage].gameObject, vecMaxScale, .8f).setEase(LeanTweenType.easeOutBack).setOnComplete(scrollRight);
                 bounceCnt = 0;
             }
             else
@@ -402,7 +402,7 @@ namespace UnityEngine.UI.Extensions
             fTime += Time.deltaTime;
             if (fTime >= 6f)
             {
-                scrollRighit();
+                scrollRight();
                 fTime = 0;
                 
             }
@@ -412,7 +412,7 @@ namespace UnityEngine.UI.Extensions
         /// A negative velocity pushes the content left. Update snaps to the nearest page once it
         /// slows. _lerp is cleared so an old target does not pull it back.
         /// </summary>
-        void scrollRighit() {
+        void scrollRight() {
             _settled = false;
             _lerp = false;
             StartScreenChange();
